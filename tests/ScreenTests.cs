@@ -133,20 +133,22 @@ public class ScreenTests
     [Fact]
     public void UnavailableOperatorsCardIsDisabledAndUnselectedUnlessForcemodeIs1()
     {
-        data.randomMode = 3;
-        UpPrefabScript card = Example.Cards(OpenEditor()).Single(c => !data.six_stars[c.id].available);
-        Assert.False(card.button.interactable);
-        card.Click();
-        data.six_stars[card.id].isSelected = true;
-        Example.Run(0.02f);
-        Assert.False(data.six_stars[card.id].isSelected);
-
-        // Cards decide at their start, so the forced ones come from a newly opened editor.
         data.forcemode = 1;
-        card = Example.Cards(OpenEditor()).Single(c => !data.six_stars[c.id].available);
+        UpPrefabScript card = Example.Cards(OpenEditor()).Single(c => !data.six_stars[c.id].available);
         Assert.True(card.button.interactable);
         AssertColor(0.93333334f, 0.27450982f, 0.27450982f, card.buttonColor.color);
         AssertColor(1, 1, 1, card.text.color);
+
+        // Cards decide at their start, so the disabled one comes from a newly opened editor.
+        data.forcemode = 0;
+        data.randomMode = 3;
+        card = Example.Cards(OpenEditor()).Single(c => !data.six_stars[c.id].available);
+        Assert.False(card.button.interactable);
+        card.Click();
+        Assert.False(data.six_stars[card.id].isSelected);
+        data.six_stars[card.id].isSelected = true;
+        Example.Run(0.02f);
+        Assert.False(data.six_stars[card.id].isSelected);
     }
 
     [Fact]
