@@ -23,8 +23,6 @@ public class UpButtonClick : MonoBehaviour
     private float selectx;
     private float limitx;
 
-    private int fadefactor;
-
     // Start is called before the first frame update
     void Start()
     {
@@ -37,7 +35,6 @@ public class UpButtonClick : MonoBehaviour
         nowb = selector.color.b;
         selectx = selector.rectTransform.anchoredPosition.x;
         limitx = 200;
-        fadefactor = 0;
         dataLibrary = GameObject.Find("DataStorage");
     }
 

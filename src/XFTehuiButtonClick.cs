@@ -10,19 +10,10 @@ public class XFTehuiButtonClick : MonoBehaviour
 
     public Image button;
     public Text text;
-    private float nowalpha;
-    private float nowr;
-    private float nowg;
-    private float nowb;
 
     private float buttonr;
     private float buttong;
     private float buttonb;
-
-    private float selectx;
-    private float limitx;
-
-    private int fadefactor;
 
     // Start is called before the first frame update
     void Start()
@@ -30,8 +21,6 @@ public class XFTehuiButtonClick : MonoBehaviour
         buttonr = button.color.r;
         buttong = button.color.g;
         buttonb = button.color.b;
-        limitx = 200;
-        fadefactor = 0;
         dataLibrary = GameObject.Find("DataStorage");
         // Sets the label once at start so it matches the stored state before any click.
         if (dataLibrary.GetComponent<DataStorageScript>().fivestarinten == 0)
