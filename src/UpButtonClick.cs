@@ -78,13 +78,13 @@ public class UpButtonClick : MonoBehaviour
 			{
 				nowalpha = 0;
 			}
-			if (selectx < 200)
+			if (selectx < limitx)
 			{
 				selectx = selectx + 500 * Time.deltaTime;
 			}
 			else
 			{
-				selectx = 200;
+				selectx = limitx;
 			}
 		}
 		if (dataLibrary.GetComponent<DataStorageScript>().randomMode == 2)
