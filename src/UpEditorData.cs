@@ -23,14 +23,14 @@ public class UpEditorData : MonoBehaviour
     private GameObject[] employees;
     private int employeeCount;
 
-    private bool flag;
+    private bool exitStarted;
     // Start is called before the first frame update
     void Start()
     {
         loaded = 0;
         sectorstar = 6;
         finish = false;
-        flag = false;
+        exitStarted = false;
         forceExit = false;
         // Fixed capacity of 100 cards; a rarity count above 100 would overflow this array.
         employees = new GameObject[100];
@@ -56,8 +56,8 @@ public class UpEditorData : MonoBehaviour
             // Recording the loaded rarity stops the rebuild from repeating every frame.
             loaded = sectorstar;
         }
-        // flag makes this block run once, since finish stays true until the object is destroyed.
-        if(finish && flag == false)
+        // exitStarted makes this block run once, since finish stays true until the object is destroyed.
+        if(finish && exitStarted == false)
         {
             anim.SetTrigger("End");
             // The 0.8 s delay leaves time for the "End" animation before removal.
@@ -67,7 +67,7 @@ public class UpEditorData : MonoBehaviour
             {
                 SetUpData();
             }
-            flag = true;
+            exitStarted = true;
         }
     }
 
