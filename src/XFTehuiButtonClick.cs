@@ -58,9 +58,9 @@ public class XFTehuiButtonClick : MonoBehaviour
         {
             if (buttong > 0.6745098f)
             {
-                // Rates are scaled so both channels land together: (1 - 0.6745) / 10.118 ≈ 0.032
-                // s, and (1 - 0.2235) / 3.353 ≈ 0.23 s, so blue is clamped to its target when
-                // green stops.
+                // The channels don't land together: green reaches its target after
+                // (1 - 0.6745) / 10.118 ≈ 0.032 s, blue would need (1 - 0.2235) / 3.353 ≈ 0.23 s,
+                // so blue is clamped to its target when green stops.
                 buttong = buttong - 10.117647f * Time.deltaTime;
                 buttonb = buttonb - 3.3529413f * Time.deltaTime;
             }
